@@ -1,0 +1,10 @@
+/// <summary>
+/// A flying enemy; a stomp kills it.
+/// </summary>
+public class Bird : Monster
+{
+    public void KillMonster()
+    {
+        MonsterDie();
+    }
+}

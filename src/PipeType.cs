@@ -1,0 +1,5 @@
+public enum PipeType
+{
+    enter,
+    exit
+}
