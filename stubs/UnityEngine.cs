@@ -112,6 +112,11 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() where T : class
+        {
+            return _components.FindAll(c => c is T).ConvertAll(c => c as T).ToArray();
+        }
+
         public T GetComponentInChildren<T>() where T : class
         {
             T found = GetComponent<T>();
