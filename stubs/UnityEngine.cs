@@ -93,6 +93,7 @@ namespace UnityEngine
             if (_active == value) return;
             _active = value;
             Engine.Refresh(this);
+            if (!value) Engine.Prune();
         }
 
         public T AddComponent<T>() where T : Component, new()
