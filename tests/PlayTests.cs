@@ -1,0 +1,121 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// What the hero meets while playing: jumps, boxes, items, monsters, hazards and shots.
+/// </summary>
+public class PlayTests : GameTest
+{
+    public PlayTests()
+    {
+        PlayClassic();
+    }
+
+    float Apex(string jump)
+    {
+        Put(3, 0);
+        Do("wait 5\n" + jump);
+        float top = 0;
+        for (int i = 0; i < 80; i++)
+        {
+            Do("wait 1");
+            top = System.Math.Max(top, Hero.transform.position.y);
+        }
+        return top;
+    }
+
+    [Fact]
+    public void HeldAndDoubleJumpsGoHigherThanAPress()
+    {
+        float press = Apex("press Space");
+        Assert.True(press > 3);
+        Assert.True(Apex("hold Space 14") > press + 0.5f);
+        Assert.True(Apex("press Space\nwait 10\npress Space") > press + 0.5f);
+    }
+
+    [Fact]
+    public void AMushroomBoxGrowsTheHeroAndThenShootingNeedsAFlower()
+    {
+        Put(14, 0);
+        Do("wait 5\npress Space\nwait 60\nhold RightArrow 100");
+        Assert.False(Hero.IsChild);
+        Do("press B");
+        Assert.Empty(Gc.Dans);
+        Hero.CanAttack = true;
+        Monster target = Data.Mons.Spawn(new Vector3(Hero.transform.position.x + 3, 0));
+        Do("press B\npress B\npress B\npress B");
+        Assert.Equal(3, Gc.Dans.Count);
+        Do("wait 100");
+        Assert.False(target.gameObject.activeSelf);
+        Assert.Empty(Gc.Dans);
+    }
+
+    [Fact]
+    public void StompingAMonsterScoresAndTouchingItFromTheSideHurts()
+    {
+        Monster monster = Data.Mons.Spawn(new Vector3(8, 0));
+        Do("wait 5");
+        Put(monster.transform.position.x, 2);
+        Do("wait 30");
+        Assert.False(monster.gameObject.activeSelf);
+        Assert.Equal(100, Gc.Score);
+        Assert.Equal(3, Gc.Life);
+        Data.Mons.Spawn(new Vector3(Hero.transform.position.x + 2, 0));
+        Do("wait 100");
+        Assert.Equal(2, Gc.Life);
+    }
+
+    [Fact]
+    public void HazardsShrinkABigHeroAndTheStarMakesHimProof()
+    {
+        Hero.SetBig();
+        Data.Keo.Spawn(Hero.transform.position + Vector3.right);
+        Do("hold RightArrow 20");
+        Assert.True(Hero.IsChild && Hero.isProtected);
+        Do("wait 150");
+        Assert.False(Hero.isProtected);
+        Data.Star.Spawn(Hero.transform.position + new Vector3(-2, 0));
+        Do("wait 100");
+        Assert.True(Hero.BatTu);
+        Data.Fire.Spawn(Hero.transform.position);
+        Monster monster = Data.Mons.Spawn(Hero.transform.position + Vector3.right);
+        Do("wait 30");
+        Assert.False(monster.gameObject.activeSelf);
+        Assert.Equal(3, Gc.Life);
+    }
+
+    [Fact]
+    public void AOneUpMushroomGivesALifeAndAHiddenBoxPays()
+    {
+        Data.Mushroom.Spawn(Hero.transform.position + new Vector3(-2, 0)).Type = 2;
+        Do("wait 100");
+        Assert.Equal(4, Gc.Life);
+        Data.HiddenBox.Spawn(Hero.transform.position + new Vector3(0, 3));
+        Do("press Space\nwait 40");
+        Assert.Equal(1, Gc.Coin);
+    }
+
+    [Fact]
+    public void TheHeroRidesAMovingBar()
+    {
+        GameObject bar = Data.BarUpDown.Spawn(new Vector3(3, -0.5f));
+        Put(3, 1);
+        Do("wait 60");
+        Assert.Equal(bar.transform, Hero.transform.parent);
+        Assert.True(Hero.transform.position.y > 0.5f);
+        Do("press Space\nwait 5");
+        Assert.Null(Hero.transform.parent);
+    }
+
+    [Fact]
+    public void AWaitingEnemyBulletStartsWhenTheViewReachesIt()
+    {
+        EnemyBullet2 bullet = Data.EnemyBullet2.Spawn(new Vector3(30, 0.5f));
+        Do("wait 5");
+        Assert.False(bullet.isActive);
+        Put(20, 0);
+        Do("wait 60");
+        Assert.True(bullet.isActive);
+        Assert.True(bullet.transform.position.x < 30);
+    }
+}
