@@ -85,8 +85,8 @@ public static class Scene
         board.CoinView = Text("CoinView", board.gameObject);
         board.ScoreView = Text("ScoreView", board.gameObject);
         board.CompleteWorldView = Text("CompleteWorldView", board.gameObject);
-        board.Gameover = Make("Gameover", board.transform);
-        board.Complete = Make("Complete", board.transform);
+        board.Gameover = Hidden("Gameover", board.gameObject);
+        board.Complete = Hidden("Complete", board.gameObject);
         board.ButtonNext = Text("ButtonNext", board.gameObject).gameObject;
         board.ButtonNewGame = Text("ButtonNewGame", board.gameObject).gameObject;
         board.BtnBack = Text("BtnBack", board.gameObject).gameObject;
