@@ -118,4 +118,28 @@ public class PlayTests : GameTest
         Assert.True(bullet.isActive);
         Assert.True(bullet.transform.position.x < 30);
     }
+
+    [Fact]
+    public void StompsKillABirdTheCloudRiderAndTheBossAfterItsLives()
+    {
+        Bird bird = Data.Bird.Spawn(new Vector3(6, 2));
+        Put(6, 3.5f);
+        Do("wait 30");
+        Assert.False(bird.gameObject.activeSelf);
+        Data.May.transform.position = new Vector3(6, 5);
+        Data.May.gameObject.SetActive(true);
+        Put(6, 6.5f);
+        Do("wait 30");
+        Assert.False(Data.May._live);
+        Data.Boss.transform.position = new Vector3(6, 0);
+        Data.Boss.gameObject.SetActive(true);
+        for (int i = 0; i < Data.Boss.Life && Data.Boss.gameObject.activeSelf; i++)
+        {
+            Put(6, 3);
+            Do("wait 40");
+        }
+        Assert.False(Data.Boss.gameObject.activeSelf);
+        Assert.Equal(100 + 1000 + 5000, Gc.Score);
+        Assert.Equal(3, Gc.Life);
+    }
 }
