@@ -441,8 +441,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying;
-        public void Play() { isPlaying = clip != null; }
+        public void Play() { }
         public void PlayOneShot(AudioClip oneShot) { }
     }
 }
