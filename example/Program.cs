@@ -3,6 +3,8 @@
 //   click <Type> <Method> [arg]   what a UI button does: that method on the scene's <Type>
 //   press <KeyCode>               a key pressed for one frame (Space, LeftArrow, RightArrow, B)
 //   hold <KeyCode> <frames>       a key held for that many frames
+//                                 (press and hold take several keys joined by +, held together,
+//                                 e.g. hold RightArrow+Space 10: a running jump)
 //   wait <frames>                 frames of 0.02 s
 //   type <text>                   text typed into the level InputField
 // Saved progress is kept in ./save, or in the folder named by the first argument.
@@ -29,7 +31,7 @@ public static class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + e.Message);
+                Console.WriteLine("error: " + e.GetBaseException().Message);
                 continue;
             }
             Console.WriteLine(Status(gc));
@@ -48,10 +50,10 @@ public static class Program
                 Frames(1);
                 break;
             case "press":
-                Hold((KeyCode)Enum.Parse(typeof(KeyCode), word[1]), 1);
+                Hold(word[1], 1);
                 break;
             case "hold":
-                Hold((KeyCode)Enum.Parse(typeof(KeyCode), word[1]), int.Parse(word[2]));
+                Hold(word[1], int.Parse(word[2]));
                 break;
             case "wait":
                 Frames(int.Parse(word[1]));
@@ -64,11 +66,12 @@ public static class Program
         }
     }
 
-    public static void Hold(KeyCode key, int frames)
+    public static void Hold(string keys, int frames)
     {
-        Input.SetKey(key, true);
+        KeyCode[] held = Array.ConvertAll(keys.Split('+'), key => (KeyCode)Enum.Parse(typeof(KeyCode), key));
+        foreach (KeyCode key in held) Input.SetKey(key, true);
         Frames(frames);
-        Input.SetKey(key, false);
+        foreach (KeyCode key in held) Input.SetKey(key, false);
     }
 
     public static void Frames(int count)
@@ -81,7 +84,7 @@ public static class Program
 
     public static string Status(GameController gc)
     {
-        string shown = string.Join(",", Engine.Objects.Where(o => o.activeInHierarchy && (o.name.EndsWith("Page") || o.name.StartsWith("Popup") || o == gc.Pause || o == gc.GameBoard.gameObject || o == Infor.Instance.gameObject)).Select(o => o.name));
+        string shown = string.Join(",", Engine.Objects.Where(o => o.activeInHierarchy && (o.name.EndsWith("Page") || o.name.StartsWith("Popup") || o == gc.Pause || o == gc.GameBoard.gameObject || o == Infor.Instance.gameObject)).Select(o => o == Infor.Instance.gameObject ? o.name + " " + Infor.Instance.TxtInfor.text : o.name));
         Player hero = gc.Player;
         string status = string.Format("[{0}] map {1} | score {2} | coins {3} | lives {4} | time {5} | hero ", shown, gc.MapView.text, gc.ScoreView.text, gc.CoinView.text, gc.LiveView.text, TimeCountDown.Instance.TimeView.text);
         status += hero.gameObject.activeInHierarchy ? string.Format("{0} {1}", (Vector2)hero.transform.position, hero.IsChild ? "small" : "big") : "hidden";

@@ -58,7 +58,7 @@ public static class Scene
         gc.BoardPause.TxtButtonHome = Text("TxtButtonHome", gc.Pause);
         gc.ContinuePage = Hidden("ContinuePage", game).AddComponent<ContinuePage>();
         gc.PopupReset = Hidden("PopupReset", game);
-        gc.PageLevel = Make("PageLevel", stage.transform);
+        gc.PageLevel = Make("PageLevel", game.transform);
         gc.LevelInput = gc.PageLevel.AddComponent<InputField>();
         gc.TrollPage = troll.AddComponent<TrollPage>();
         gc.ModernPage = modern.AddComponent<ModernPage>();
@@ -162,7 +162,7 @@ public static class Scene
         data.MonsterBase = Walker("Monster", "Monster").AddComponent<MonsterBase>();
         data.Bird = Body(Hidden("Bird", null, "Bird", 0.8f, 0.6f, 0), 0).AddComponent<Bird>();
         data.Bird2 = Body(Hidden("Bird2", null, "Bird2", 0.8f, 0.6f, 0), 0).AddComponent<Bird2>();
-        data.Fish = Body(Hidden("Fish", null, "Fish", 0.8f, 0.6f, 0), 0).AddComponent<Fish>();
+        data.Fish = Body(Hidden("Fish", null, "Fish", 0.8f, 0.6f, 0), 1).AddComponent<Fish>();
         data.Fire = Hidden("Fire", null, "Fire", 0.8f, 0.8f, 0.4f);
         data.Fire.AddComponent<Fire1>();
         data.Keo = Hidden("Keo", null, "Keo", 0.8f, 0.8f, 0.4f);
@@ -172,11 +172,11 @@ public static class Scene
         data.EnemyBullet2 = Body(Hidden("EnemyBullet2", null, "EnemyBullet2", 0.5f, 0.5f, 0), 0).AddComponent<EnemyBullet2>();
         data.BarUpDown = Solid(Hidden("BarUpDown", null, "BarUpDown"), 1, 0.3f, 0.35f);
         data.BarUpDown.AddComponent<UpDown>();
-        data.Pipe = Solid(Hidden("Pipe", null), 1, 2, 0);
+        data.Pipe = DrawnOverSunkHero(Solid(Hidden("Pipe", null), 1, 2, 0));
         ChuiOng ong = PipeTop(data.Pipe).AddComponent<ChuiOng>();
         // A map name without "_": the pipe leads to the exit pipe of the same level.
         ong.Map = "OngRa";
-        data.ModernPipe = Solid(Hidden("ModernPipe", null), 1, 2, 0);
+        data.ModernPipe = DrawnOverSunkHero(Solid(Hidden("ModernPipe", null), 1, 2, 0));
         PipeTop(data.ModernPipe).AddComponent<OtherMapPipe>();
         data.Bottom = Hidden("Bottom", null, "Bottom", 1, 1, 0);
     }
@@ -237,6 +237,19 @@ public static class Scene
         GameObject walker = Hidden(name, null, tag, 0.8f, 0.8f, 0.4f);
         Collider(walker, 0.8f, 0.8f, 0.4f, false);
         return Body(walker, 3);
+    }
+
+    /// <summary>
+    /// A pipe sorted above the hero's sunk order (Player.SetLayerDown: 5 - 12) and below his own,
+    /// so a hero going down is drawn behind it.
+    /// </summary>
+    static GameObject DrawnOverSunkHero(GameObject pipe)
+    {
+        pipe.AddComponent<MeshRenderer>();
+        ChangeSortLayer sort = pipe.AddComponent<ChangeSortLayer>();
+        sort.SortLayerName = "Default";
+        sort.SortLayerIndex = 1;
+        return pipe;
     }
 
     /// <summary>

@@ -39,11 +39,11 @@ public class ContinuePage : MonoBehaviour
 
     void Continue()
     {
-        Watched = true;
         gameObject.SetActive(false);
         GameController controller = Singleton<GameController>.Instance;
         if (Singleton<GameData>.Instance.Mode == 2)
         {
+            Watched = true;
             controller.CreateTrollLevel(controller.CurLevel);
         }
         else

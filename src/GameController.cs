@@ -269,6 +269,14 @@ public class GameController : Singleton<GameController>
         Player.gameObject.SetActive(true);
         Player.OngChui = null;
         GameData.Instance.LoadModernMap(CurLevel);
+        if (Player.IsChild)
+        {
+            Player.SetChild();
+        }
+        else
+        {
+            Player.SetBig();
+        }
 
         Coin = PlayerPrefs.GetInt("ModernCoin", 0);
         Life = 1;
@@ -466,6 +474,7 @@ public class GameController : Singleton<GameController>
             {
                 IsHoanTat = true;
                 print("Hoan tat modern map");
+                CurLevel = 1;
             }
         }
     }
@@ -499,6 +508,7 @@ public class GameController : Singleton<GameController>
     {
         PageManager.Instance.ShowPage("ModernPage", true);
         GameData.Instance.Mode = 3;
+        IsTroll = false;
         GoogleAnalyticsV4.instance.LogScreen("Play classic modern");
     }
 

@@ -22,6 +22,7 @@ public class GameData : Singleton<GameData>
 
     public List<GameObject> MonsterMay = new List<GameObject>();
     public List<ChuiOng> OngRas = new List<ChuiOng>();
+    private List<int> _fishGaps = new List<int>();
     public Renderer Background1;
     public Renderer Background2;
     public Sprite TileSprite;
@@ -103,6 +104,8 @@ public class GameData : Singleton<GameData>
     /// </summary>
     public void ResetAll()
     {
+        CancelInvoke("LaunchFish");
+        _fishGaps.Clear();
         foreach (GameObject prefab in new[] { Ground, Coin, Box.gameObject, HiddenBox, Mons.gameObject, MonsterBase.gameObject, Bird.gameObject, Bird2.gameObject, Fish.gameObject, Fire, Keo, EnemyBullet.gameObject, EnemyBullet2.gameObject, BossBullet, BarUpDown, Pipe, ModernPipe, Bottom, Mushroom.gameObject, Star.gameObject, PlayerBullet })
         {
             prefab.RecycleAll();
@@ -116,7 +119,7 @@ public class GameData : Singleton<GameData>
     /// <summary>
     /// Lays a map, one character a one-unit column, with ground under all but '_', 'U' and 'f':
     /// = ground, _ gap, c coin, ? coin box, # brick, m mushroom box, u 1UP box, * star box,
-    /// h hidden box, g monster (Mons), k monster (Monster), v Bird, w Bird2, f Fish, y May, B boss,
+    /// h hidden box, g monster (Mons), k monster (Monster), v Bird, w Bird2, f Fish gap, y May, B boss,
     /// F fire, t Keo, e EnemyBullet, E EnemyBullet2, b boss bullet, U moving bar, p pipe in, o pipe
     /// out, i modern pipe in, x modern pipe out, &gt; flag, K key. The hero starts at x = 2.
     /// </summary>
@@ -145,7 +148,7 @@ public class GameData : Singleton<GameData>
                 case 'k': MonsterBase.Spawn(ground); break;
                 case 'v': Bird.Spawn(new Vector3(x, 2)); break;
                 case 'w': Bird2.Spawn(new Vector3(x, 2)); break;
-                case 'f': Fish.Spawn(new Vector3(x, 1)); break;
+                case 'f': _fishGaps.Add(x); break;
                 case 'F': Fire.Spawn(ground); break;
                 case 't': Keo.Spawn(ground); break;
                 case 'e': EnemyBullet.Spawn(low); break;
@@ -160,6 +163,8 @@ public class GameData : Singleton<GameData>
                 case 'o':
                     ChuiOng pipe = Pipe.Spawn(new Vector3(x, 1)).GetComponentInChildren<ChuiOng>();
                     pipe.OngRa = c == 'o';
+                    // An exit pipe is off the pipe layer, so the down button cannot enter it.
+                    pipe.gameObject.layer = pipe.OngRa ? 0 : Pipe.transform.GetChild(0).gameObject.layer;
                     if (pipe.OngRa) OngRas.Add(pipe);
                     break;
                 case 'i':
@@ -177,10 +182,24 @@ public class GameData : Singleton<GameData>
             FallTransform.position = exit.position;
             SpawnTransform.position = enter.position;
         }
+        if (_fishGaps.Count > 0) InvokeRepeating("LaunchFish", 2, 3);
         Bottom.Spawn(new Vector3(map.Length / 2f, -4)).GetComponent<BoxCollider2D>().size = new Vector2(map.Length + 20, 2);
         Singleton<GameController>.Instance.Player.transform.position = new Vector3(2, 0);
+        Singleton<GameController>.Instance.Player._rigd.velocity = Vector2.zero;
         Singleton<GameController>.Instance.MaxX = map.Length;
         Singleton<GameController>.Instance.MaxLeng = map.Length;
+        Singleton<GameController>.Instance.LengMove = 0;
+    }
+
+    /// <summary>
+    /// A fish leaps out of each fish gap, up and across, and falls back into the Bottom.
+    /// </summary>
+    void LaunchFish()
+    {
+        foreach (int x in _fishGaps)
+        {
+            Fish.Spawn(new Vector3(x, -2.5f)).GetComponent<Rigidbody2D>().velocity = new Vector2(-1, 11);
+        }
     }
 
     void Place(Component placed, Vector3 pos)

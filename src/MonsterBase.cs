@@ -14,6 +14,12 @@ public class MonsterBase : MonoBehaviour
         _rigd = GetComponent<Rigidbody2D>();
     }
 
+    void OnEnable()
+    {
+        _direction = 1;
+        _rigd.velocity = Vector2.zero;
+    }
+
     void FixedUpdate()
     {
         // A stop (no x speed, as before the first step too) turns it round, so it starts left.

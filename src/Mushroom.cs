@@ -21,6 +21,7 @@ public class Mushroom : MonoBehaviour
     void OnEnable()
     {
         _isMove = false;
+        _direction = -1;
         _rigd.gravityScale = 0;
         _rigd.velocity = Vector2.zero;
         transform.DOMoveY(transform.position.y + 1, 0.5f).OnComplete(() =>

@@ -16,7 +16,7 @@ public class RuleTests : GameTest
     [InlineData(1, 7, 1, 7, 3, false)]
     [InlineData(2, 100, 4, 100, 5, true)]
     [InlineData(2, 100, 3, 100, 4, false)]
-    [InlineData(3, 1, 80, 1, 81, true)]
+    [InlineData(3, 1, 80, 1, 1, true)]
     [InlineData(3, 1, 79, 1, 80, false)]
     public void SetNextGoesToTheNextLevel(int mode, int state, int level, int nextState, int nextLevel, bool done)
     {
