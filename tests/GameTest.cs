@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +55,12 @@ public abstract class GameTest : IDisposable
     {
         Hero.transform.position = new Vector3(x, y);
         Hero._rigd.velocity = Vector2.zero;
+    }
+
+    /// <summary>The active pieces of a kind.</summary>
+    protected List<T> Active<T>() where T : Component
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<T>() != null).Select(o => o.GetComponent<T>()).ToList();
     }
 
     protected string Board()

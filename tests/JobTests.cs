@@ -70,7 +70,7 @@ public class JobTests : GameTest
         int key = (int)Data.Key.position.x;
         Put(key - 2, 0);
         Do("hold RightArrow 30\nwait 200");
-        Assert.True(Infor.Instance.gameObject.activeSelf);
+        Assert.Contains("Infor WORLD 1 CLEAR]", Board());
         Do("wait 200");
         Assert.Equal("2 - 1", Gc.MapView.text);
     }
@@ -80,9 +80,13 @@ public class JobTests : GameTest
     {
         PlayClassic();
         Put(19, 2);
-        Do("wait 10\nclick Player ButtonDownDown\nwait 80");
+        Do("wait 10\nclick Player ButtonDownDown\nwait 10");
+        Assert.True(Hero.PlayerMeshs[0].Mesh.sortingOrder < Hero.OngChui.transform.parent.GetComponent<MeshRenderer>().sortingOrder);
+        Do("wait 70");
         Assert.Equal(29, Hero.transform.position.x, 1);
         Assert.True(Hero.isPlaying);
+        Do("wait 10\nclick Player ButtonDownDown");
+        Assert.False(Hero.DangChuiDong);
     }
 
     [Fact]
@@ -92,8 +96,10 @@ public class JobTests : GameTest
         Put(24, 1);
         Do("wait 200");
         Assert.Contains("lives X2", Board());
+        Assert.True(Hero.transform.position.y < -10);
         Gc.Life = 1;
         Do("click GameBoard ButtonPlay");
+        Assert.Equal(0, Hero.transform.position.y, 2);
         Data.Mons.Spawn(new Vector3(4, 0));
         Do("wait 200");
         Assert.Contains("GAME OVER", Board());
@@ -132,8 +138,9 @@ public class JobTests : GameTest
     public void ALevelByCodeLoadsThatLevel()
     {
         PlayClassic();
-        Do("type 31\nclick GameController ButtonGoClick");
+        Do("hold RightArrow 150\ntype 31\nclick GameController ButtonGoClick\nhold LeftArrow 40");
         Assert.Equal("3 - 1", Gc.MapView.text);
+        Assert.True(Hero.transform.position.x < 1.5f);
     }
 
     [Fact]
@@ -186,6 +193,22 @@ public class JobTests : GameTest
         Put(FlagX() - 1, 0);
         Do("hold RightArrow 20\nwait 400\nclick GameBoard ButtonPlay");
         Assert.Equal("LV 2", Gc.MapView.text);
+    }
+
+    [Fact]
+    public void AModernContinueMovesOnAndLeavesTrollAsItWas()
+    {
+        PlayerPrefs.SetInt("ModernCoin", ContinuePage.NumCoin);
+        Do("click GameController ButtonStartTroll\nclick GameController ButtonQuitSelectLevelTroll\nclick GameController ButtonStartModern\nclick ModernPage LevelClick 1\nwait 200");
+        Hero.KillPlayer();
+        Do("click ContinuePage ButtonCoinClick\nhold RightArrow 30");
+        Assert.True(Hero.transform.position.x > 3);
+        Assert.Equal(0, Hero.transform.position.y, 2);
+        Put(FlagX() - 1, 0);
+        Do("hold RightArrow 20\nwait 400");
+        Assert.Equal(new List<int> { 1, 0, 0, 0, 0 }, ReadWriteFile.Read<List<int>>("TrollMap"));
+        Do("click GameBoard ButtonBack\nclick GameController ButtonStartTroll\nclick GameController TrollLevelClick 1");
+        Assert.False(Hero.isProtected);
     }
 
     [Fact]

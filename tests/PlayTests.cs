@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,9 @@ public class PlayTests : GameTest
         Assert.True(press > 3);
         Assert.True(Apex("hold Space 14") > press + 0.5f);
         Assert.True(Apex("press Space\nwait 10\npress Space") > press + 0.5f);
+        Put(3, 0);
+        Do("wait 5\nhold RightArrow+Space 10");
+        Assert.True(Hero.transform.position.x > 3.5f && Hero.transform.position.y > 1);
     }
 
     [Fact]
@@ -110,13 +114,41 @@ public class PlayTests : GameTest
     [Fact]
     public void AWaitingEnemyBulletStartsWhenTheViewReachesIt()
     {
-        EnemyBullet2 bullet = Data.EnemyBullet2.Spawn(new Vector3(30, 0.5f));
-        Do("wait 5");
+        Do("type 84\nclick GameController ButtonGoClick\nwait 5");
+        EnemyBullet2 bullet = Active<EnemyBullet2>().Single();
         Assert.False(bullet.isActive);
-        Put(20, 0);
-        Do("wait 60");
+        Do("hold RightArrow 70");
         Assert.True(bullet.isActive);
-        Assert.True(bullet.transform.position.x < 30);
+        Assert.True(bullet.transform.position.x < 18);
+    }
+
+    [Fact]
+    public void AFishLeapsFromItsGapUntilTheLevelChanges()
+    {
+        Do("type 42\nclick GameController ButtonGoClick\nwait 150");
+        Assert.True(Active<Fish>().Single().transform.position.y > 2);
+        Do("wait 80");
+        Assert.Empty(Active<Fish>());
+        Do("type 11\nclick GameController ButtonGoClick\nwait 300");
+        Assert.Empty(Active<Fish>());
+    }
+
+    [Fact]
+    public void AReusedMonsterOrMushroomStartsAsANewOne()
+    {
+        Do("type 31\nclick GameController ButtonGoClick");
+        Put(20, 0);
+        Do("wait 600\ntype 31\nclick GameController ButtonGoClick");
+        Put(20, 0);
+        Do("wait 50");
+        Assert.Equal(2, Active<Monster>().Count(monster => monster.transform.position.y > -0.1f && monster.GetComponent<Rigidbody2D>().velocity.x < 0));
+        for (int i = 0; i < 2; i++)
+        {
+            Mushroom mushroom = Data.Mushroom.Spawn(new Vector3(4, 0));
+            Do("wait 60");
+            Assert.True(mushroom.transform.position.x > 4);
+            mushroom.Recycle();
+        }
     }
 
     [Fact]
