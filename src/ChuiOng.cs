@@ -24,12 +24,11 @@ public class ChuiOng : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the player's reference on exit, so only the most recently exited trigger leaves it
-	/// null.
+	/// Clears the player's reference on exit, when it still points at this pipe.
 	/// </summary>
 	void OnTriggerExit2D(Collider2D coll)
 	{
-		if (!OngRa && coll.tag == "Player")
+		if (!OngRa && coll.tag == "Player" && Singleton<GameController>.Instance.Player.OngChui == this)
 		{
 			Singleton<GameController>.Instance.Player.OngChui = null;
 		}

@@ -16,6 +16,7 @@ public class EnemyBullet2 : MonoBehaviour
 	void OnEnable()
 	{
 		isActive = false;
+		_rigd.gravityScale = 0;
 		_rigd.velocity = Vector2.zero;
 	}
 

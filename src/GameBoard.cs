@@ -238,7 +238,7 @@ public class GameBoard : MonoBehaviour
 			if (GameController.IsTroll)
 			{
 				ButtonNext.SetActive(Singleton<GameController>.Instance.CurLevel < Singleton<GameController>.Instance.NumMapTroll);
-				SoundController.Instance.PlayBackgroundSound(SoundController.Instance.GameWin, false);
+				if (isnext) SoundController.Instance.PlayBackgroundSound(SoundController.Instance.GameWin, false);
 				ButtonNext.GetComponentInChildren<Text>().text = "NEXT>>";
 			}
 			// Only story mode saves progress here.

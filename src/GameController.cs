@@ -154,13 +154,13 @@ public class GameController : Singleton<GameController>
         ChuiVao = false;
 
         // Without a level clear the player starts small and cannot attack. Clearing a level keeps
-        // the current size.
+        // the current size for the next load only.
         if (!QuaMan)
         {
-            QuaMan = false;
             Player.IsChild = true;
             Player.CanAttack = false;
         }
+        QuaMan = false;
         if (Player.IsChild)
         {
             Player.SetChild();
@@ -229,10 +229,10 @@ public class GameController : Singleton<GameController>
 
         if (!QuaMan)
         {
-            QuaMan = false;
             Player.IsChild = true;
             Player.CanAttack = false;
         }
+        QuaMan = false;
         if (Player.IsChild)
         {
             Player.SetChild();

@@ -80,6 +80,8 @@ public class Player : MonoBehaviour
 
     private int _order;
 
+    private bool _jumpPressed, _attackPressed;
+
     void Awake()
     {
         Trans = transform;
@@ -114,6 +116,15 @@ public class Player : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    void Update()
+    {
+        // A key press lasts one frame, which may hold no physics step or more than one, so it is
+        // kept here until the next FixedUpdate uses it.
+        if (isWin || !isPlaying || Time.timeScale == 0) return;
+        if (Input.GetKeyDown(KeyCode.Space)) _jumpPressed = true;
+        if (Input.GetKeyDown(KeyCode.B)) _attackPressed = true;
+    }
+
     void FixedUpdate()
     {
         if (isWin) return;
@@ -124,8 +135,9 @@ public class Player : MonoBehaviour
         _isGrounded = Physics2D.BoxCast((Vector2)GroundCheck.position, new Vector2(0.36f, 1), 0.0f, Vector2.down, 0.15f, LayerMask);
 
         //Jump
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (_jumpPressed)
         {
+            _jumpPressed = false;
             Jump();
         }
         else if (Input.GetKey(KeyCode.Space))
@@ -152,8 +164,9 @@ public class Player : MonoBehaviour
         }
 
         //Attack
-        if (Input.GetKeyDown(KeyCode.B))
+        if (_attackPressed)
         {
+            _attackPressed = false;
             Attack();
         }
 

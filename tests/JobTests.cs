@@ -52,11 +52,16 @@ public class JobTests : GameTest
     public void TheFlagScoresShowsNextAndSavesProgress()
     {
         PlayClassic();
+        Put(14, 0);
+        Do("wait 5\npress Space\nwait 60\nhold RightArrow 100");
         Put(32, 0);
         Do("hold RightArrow 20\nwait 400");
-        Assert.Contains("World 1 - 2 | score 400", Board());
+        Assert.Contains("World 1 - 2 | score 1397", Board());
         Do("click GameBoard ButtonPlay");
         Assert.Equal("1 - 2", Gc.MapView.text);
+        Assert.False(Hero.IsChild);
+        Do("type 12\nclick GameController ButtonGoClick");
+        Assert.True(Hero.IsChild);
         Restart();
         Do("click GameController ButtonStartClassic\nclick GameBoard ButtonPlay");
         Assert.Equal("1 - 2", Gc.MapView.text);

@@ -120,6 +120,9 @@ public class PlayTests : GameTest
         Do("hold RightArrow 70");
         Assert.True(bullet.isActive);
         Assert.True(bullet.transform.position.x < 18);
+        Put(bullet.transform.position.x - 0.2f, 1.5f);
+        Do("wait 20\ntype 84\nclick GameController ButtonGoClick\nwait 50");
+        Assert.Equal(0.5f, Active<EnemyBullet2>().Single().transform.position.y, 2);
     }
 
     [Fact]
