@@ -776,12 +776,12 @@ public class GameController : Singleton<GameController>
 
     public void SaveTrollMap()
     {
-        List<int> haha = new List<int>();
+        List<int> trollMap = new List<int>();
         for (int i = 0; i < NumMapTroll; i++)
         {
-            haha.Add(TrolsItem[i].LevelInfor.IsOpen);
+            trollMap.Add(TrolsItem[i].LevelInfor.IsOpen);
         }
-        ReadWriteFile.Save(haha, "TrollMap");
+        ReadWriteFile.Save(trollMap, "TrollMap");
     }
 
     public void ReadTrollMap()

@@ -641,7 +641,7 @@ public class Player : MonoBehaviour
                 {
                     _rigd.velocity = Vector2.zero;
                     _ani.Play("stand");
-                    CreatePhapHoa();
+                    CreatePhaoHoa();
                     Singleton<GameController>.Instance.CheckSaveTrollMap();
                     Invoke("ShowWin", 2f);
                 });
@@ -720,7 +720,7 @@ public class Player : MonoBehaviour
 
     }
 
-    void CreatePhapHoa()
+    void CreatePhaoHoa()
     {
         count = 0;
         // The first burst comes after 1 s, then one per second; InitPhaoHoa stops itself after the
@@ -945,7 +945,7 @@ public class Player : MonoBehaviour
     }
 
 
-    void SlipHorizotal(RaycastHit2D hit)
+    void SlipHorizontal(RaycastHit2D hit)
     {
         _isSlipOn = true;
         _order = -5;
@@ -1097,10 +1097,10 @@ public class Player : MonoBehaviour
         {
             // For a name such as "level3_2", removing "level" and splitting on "_" gives state 3
             // and level 2. A part that isn't a number makes Convert throw.
-            string[] _array = Singleton<GameController>.Instance.MapVao.Replace("level", string.Empty).Split('_');
+            string[] stateLevel = Singleton<GameController>.Instance.MapVao.Replace("level", string.Empty).Split('_');
 
-            Singleton<GameController>.Instance.CurState = Convert.ToInt32(_array[0]);
-            Singleton<GameController>.Instance.CurLevel = Convert.ToInt32(_array[1]);
+            Singleton<GameController>.Instance.CurState = Convert.ToInt32(stateLevel[0]);
+            Singleton<GameController>.Instance.CurLevel = Convert.ToInt32(stateLevel[1]);
         }
 
         Singleton<GameController>.Instance.CreateNewLevel();
