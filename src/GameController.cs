@@ -696,7 +696,7 @@ public class GameController : Singleton<GameController>
                 Life++;
                 SaveLife();
                 SetLife();
-                Score += -15000;
+                Score -= 15000;
             }
         }
         ScoreView.text = Score.ToString();

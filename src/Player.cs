@@ -132,7 +132,7 @@ public class Player : MonoBehaviour
 
         // Box 0.36 wide and 1 tall, swept 0.15 down from GroundCheck; any hit on LayerMask counts
         // as grounded, so a wall contact inside that box also counts.
-        _isGrounded = Physics2D.BoxCast((Vector2)GroundCheck.position, new Vector2(0.36f, 1), 0.0f, Vector2.down, 0.15f, LayerMask);
+        _isGrounded = Physics2D.BoxCast(GroundCheck.position, new Vector2(0.36f, 1), 0.0f, Vector2.down, 0.15f, LayerMask);
 
         //Jump
         if (_jumpPressed)
@@ -420,8 +420,7 @@ public class Player : MonoBehaviour
             // While BatTu is set, touching this enemy kills it and the hero takes no damage.
             if (BatTu)
             {
-                Monster mo = c.GetComponent<Monster>();
-                mo.BulletKillMonster();
+                c.GetComponent<Monster>().BulletKillMonster();
             }
 
             else
@@ -447,15 +446,13 @@ public class Player : MonoBehaviour
                     else
                     {
 
-                        Monster mo = c.GetComponent<Monster>();
-                        if (mo.CanAttack)
+                        if (c.GetComponent<Monster>().CanAttack)
                             KillPlayer();
                     }
                 }
                 else
                 {
-                    Monster mo = c.GetComponent<Monster>();
-                    if (mo.CanAttack)
+                    if (c.GetComponent<Monster>().CanAttack)
                         KillPlayer();
                 }
 
@@ -467,8 +464,7 @@ public class Player : MonoBehaviour
             {
                 if ((transform.position.y) >= (c.transform.position.y - 0.28f))
                 {
-                    MonsterBase mo = c.GetComponent<MonsterBase>();
-                    mo.KillMonsterMode1();
+                    c.GetComponent<MonsterBase>().KillMonsterMode1();
                     SmallJump(100);
                 }
                 else
@@ -490,8 +486,7 @@ public class Player : MonoBehaviour
                 {
                     if ((transform.position.y) >= (c.transform.position.y - 0.28f))
                     {
-                        EnemyBullet2 mo = c.GetComponent<EnemyBullet2>();
-                        mo.KillEnemyBullet();
+                        c.GetComponent<EnemyBullet2>().KillEnemyBullet();
                         SmallJump(100);
                     }
                     else
@@ -513,8 +508,7 @@ public class Player : MonoBehaviour
                 {
                     if ((transform.position.y) >= (c.transform.position.y - 0.28f))
                     {
-                        EnemyBullet mo = c.GetComponent<EnemyBullet>();
-                        mo.KillEnemyBullet();
+                        c.GetComponent<EnemyBullet>().KillEnemyBullet();
                         SmallJump(100);
                     }
                     else
@@ -532,8 +526,7 @@ public class Player : MonoBehaviour
         {
             if (BatTu)
             {
-                Monster mo = c.GetComponent<Monster>();
-                mo.MonsterDie();
+                c.GetComponent<Monster>().MonsterDie();
             }
             else
             {
@@ -541,8 +534,7 @@ public class Player : MonoBehaviour
                 {
                     if ((transform.position.y) >= (c.transform.position.y - 0.28f))
                     {
-                        Bird mo = c.GetComponent<Bird>();
-                        mo.KillMonster();
+                        c.GetComponent<Bird>().KillMonster();
                         SmallJump(100);
                     }
                     else
@@ -571,8 +563,7 @@ public class Player : MonoBehaviour
             {
                 if ((transform.position.y) <= (c.transform.position.y - 0.28f))
                 {
-                    HiddenBox mo = c.GetComponent<HiddenBox>();
-                    mo.ShowBox();
+                    c.GetComponent<HiddenBox>().ShowBox();
                 }
             }
         }
@@ -581,8 +572,7 @@ public class Player : MonoBehaviour
 
             if (BatTu)
             {
-                Monster mo = c.GetComponent<Monster>();
-                mo.MonsterDie();
+                c.GetComponent<Monster>().MonsterDie();
             }
             else
             {
@@ -590,8 +580,7 @@ public class Player : MonoBehaviour
                 {
                     if ((transform.position.y) >= (c.transform.position.y - 0.28f))
                     {
-                        Bird2 mo = c.GetComponent<Bird2>();
-                        mo.KillMonsterByHit();
+                        c.GetComponent<Bird2>().KillMonsterByHit();
                         SmallJump(300);
                     }
                     else
@@ -673,8 +662,7 @@ public class Player : MonoBehaviour
             // lower only hurts while the target is still alive.
             if ((transform.position.y) >= (c.transform.position.y - 0.28f))
             {
-                Fish mo = c.GetComponent<Fish>();
-                mo.KillMonster();
+                c.GetComponent<Fish>().KillMonster();
             }
             else
             {
@@ -688,9 +676,8 @@ public class Player : MonoBehaviour
             {
                 if ((transform.position.y) >= (c.transform.position.y - 0.28f))
                 {
-                    BossBase mo = c.GetComponent<BossBase>();
                     // The bounce happens only when AttackBoss returns true.
-                    if (mo.AttackBoss())
+                    if (c.GetComponent<BossBase>().AttackBoss())
                         SmallJump(120);
                 }
                 else
@@ -707,8 +694,7 @@ public class Player : MonoBehaviour
         {
             if ((transform.position.y) >= (c.transform.position.y - 0.28f))
             {
-                May mo = c.transform.parent.GetComponent<May>();
-                mo.KillMay();
+                c.transform.parent.GetComponent<May>().KillMay();
                 SmallJump(100);
             }
             else
